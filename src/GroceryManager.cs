@@ -11,7 +11,7 @@ public class GroceryManager : GameManager
 	public WinMenu winMenu;
     public List<DropPoint> dropPoints;
 	public PoppySandwich poppyCharacter;
-    public MoGrocery moCharacter;
+    public MoSandwich moCharacter;
     public GameObject spawnPointHolder;
     public static bool canWin;
     

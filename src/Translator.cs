@@ -5,11 +5,11 @@ public static class Translator
 {
 	public enum Territory
 	{
-		USLatinAmerican = 0,
+		UsLatinAmerican = 0,
 		UkCastillian = 1
 	}
 
-	public static Territory currentTerritory = Territory.USLatinAmerican;
+	public static Territory currentTerritory = Territory.UsLatinAmerican;
 	/// <summary>
 	/// Keys are lowercase English words, and values hold both Spanish forms with no spaces or
 	/// accents.
@@ -74,7 +74,7 @@ public static class Translator
 	/// </summary>
 	public static string GetSpanishFromEnglish(string _spanish)
 	{
-		if(currentTerritory == Territory.USLatinAmerican)
+		if(currentTerritory == Territory.UsLatinAmerican)
 		{
 			return GetLatinAmericanFromEnglish(_spanish);
 		}
