@@ -31,7 +31,7 @@ namespace Host
             while ((line = Console.ReadLine()) != null)
             {
                 if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
-                if (echo) Console.WriteLine("> " + line);
+                if (echo) Engine.Print("> " + line);
                 Command(line);
             }
             return 0;
@@ -65,14 +65,14 @@ namespace Host
                     case "call": Call(Find(words[1]), words[2], words.Length > 3 ? words[3] : null); break;
                     case "show": Show(Find(words[1])); break;
                     case "objects":
-                        foreach (GameObject go in Engine.Objects) if (go.activeInHierarchy) Console.WriteLine(go.name);
+                        foreach (GameObject go in Engine.Objects) if (go.activeInHierarchy) Engine.Print(go.name);
                         break;
-                    default: Console.WriteLine("unknown command " + verb + ": wait, click, press, move, release, swipe, trigger, call, show, objects"); break;
+                    default: Engine.Print("unknown command " + verb + ": wait, click, press, move, release, swipe, trigger, call, show, objects"); break;
                 }
             }
-            catch (HostException e) { Console.WriteLine(e.Message); }
-            catch (IndexOutOfRangeException) { Console.WriteLine("missing a word: " + line); }
-            catch (FormatException) { Console.WriteLine("not a number: " + line); }
+            catch (HostException e) { Engine.Print(e.Message); }
+            catch (IndexOutOfRangeException) { Engine.Print("missing a word: " + line); }
+            catch (FormatException) { Engine.Print("not a number: " + line); }
         }
 
         class HostException : Exception
@@ -99,7 +99,7 @@ namespace Host
             UIButton button = go.GetComponent<UIButton>();
             if ((c3 != null && !c3.enabled) || (c2 != null && !c2.enabled) || (button != null && !button.isEnabled))
             {
-                Console.WriteLine(go.name + " takes no click: it is switched off");
+                Engine.Print(go.name + " takes no click: it is switched off");
                 return;
             }
             Engine.SendMessage(go, "OnPress", true, true);
@@ -121,12 +121,12 @@ namespace Host
                     break;
                 }
             }
-            if (!Engine.SendMessage(go, method, arg != null, value)) Console.WriteLine(go.name + " has no method " + method);
+            if (!Engine.SendMessage(go, method, arg != null, value)) Engine.Print(go.name + " has no method " + method);
         }
 
         static void Show(GameObject go)
         {
-            Console.WriteLine(go.name + (go.activeInHierarchy ? " active" : " inactive") + " at " + go.transform.position);
+            Engine.Print(go.name + (go.activeInHierarchy ? " active" : " inactive") + " at " + go.transform.position);
             foreach (Component c in go.components)
             {
                 if (c is Transform) continue;
@@ -135,7 +135,7 @@ namespace Host
                 {
                     line += " " + f.Name + "=" + Text(f.GetValue(c));
                 }
-                Console.WriteLine(line);
+                Engine.Print(line);
             }
         }
 

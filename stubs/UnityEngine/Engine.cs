@@ -43,8 +43,7 @@ namespace UnityEngine
         /// <summary>Drops every object and all pending work, for a fresh start.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects) go.destroyed = true;
-            objects.Clear();
+            foreach (GameObject go in objects.ToArray()) DestroyNow(go);
             coroutines.Clear();
             destroyQueue.Clear();
             overlaps.Clear();

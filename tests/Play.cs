@@ -1,0 +1,44 @@
+using System.IO;
+using Host;
+using UnityEngine;
+
+/// <summary>Starts the game or a level the way the host does, and types host commands.</summary>
+static class Play
+{
+    public static StringWriter Output;
+
+    public static void Start(Translator.Territory territory = Translator.Territory.UsLatinAmerican, string android = null)
+    {
+        Fresh(territory);
+        Program.Start(android);
+    }
+
+    /// <summary>Builds one level as the game's load of it would.</summary>
+    public static void Level(string level, Translator.Territory territory = Translator.Territory.UsLatinAmerican)
+    {
+        Fresh(territory);
+        Levels.Register();
+        Engine.BuildLevel(level, false);
+    }
+
+    static void Fresh(Translator.Territory territory)
+    {
+        Engine.Reset();
+        Output = new StringWriter();
+        Engine.output = Output;
+        Translator.currentTerritory = territory;
+        UnityEngine.Random.seed = 7;
+    }
+
+    public static void Do(params string[] commands)
+    {
+        foreach (string command in commands) Program.Command(command);
+    }
+
+    public static T Get<T>(string name) where T : class
+    {
+        return GameObject.Find(name).GetComponent<T>();
+    }
+
+    public static bool Printed(string text) { return Output.ToString().Contains(text); }
+}
