@@ -21,7 +21,7 @@ static class Play
         Engine.BuildLevel(level, false);
     }
 
-    static void Fresh(Translator.Territory territory)
+    public static void Fresh(Translator.Territory territory)
     {
         Engine.Reset();
         Output = new StringWriter();
