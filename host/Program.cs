@@ -65,7 +65,7 @@ namespace Host
                     case "call": Call(Find(words[1]), words[2], words.Length > 3 ? words[3] : null); break;
                     case "show": Show(Find(words[1])); break;
                     case "objects":
-                        foreach (GameObject go in Engine.Objects) if (go.activeInHierarchy) Engine.Print(go.name);
+                        foreach (GameObject go in Engine.Objects) if (go.activeInHierarchy) Engine.Print(go.name + " at " + go.transform.position);
                         break;
                     default: Engine.Print("unknown command " + verb + ": wait, click, press, move, release, swipe, trigger, call, show, objects"); break;
                 }

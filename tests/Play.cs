@@ -42,3 +42,11 @@ static class Play
 
     public static bool Printed(string text) { return Output.ToString().Contains(text); }
 }
+
+static class Pointer
+{
+    public static string At(string verb, Vector3 p)
+    {
+        return System.FormattableString.Invariant($"{verb} {p.x} {p.y}");
+    }
+}

@@ -81,6 +81,13 @@ namespace UnityEngine
             foreach (GameObject go in objects.GetRange(first, objects.Count - first).ToArray()) Refresh(go);
         }
 
+        /// <summary>Takes the object and its children out of the scene, as a prefab that is only cloned.</summary>
+        public static void MakePrefab(GameObject go)
+        {
+            objects.Remove(go);
+            foreach (Transform child in go.transform.children) MakePrefab(child.gameObject);
+        }
+
         public static void Run(float seconds)
         {
             int frames = (int)Math.Round(seconds / frameTime);

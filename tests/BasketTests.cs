@@ -1,0 +1,111 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class BasketTests
+{
+    static PickFruitManager Start(int seed = 7)
+    {
+        Play.Level("basket_game");
+        UnityEngine.Random.seed = seed;
+        Play.Do("wait 0.02", "trigger Egbert EmptyFruit1", "trigger Egbert EmptyFruit2", "trigger Egbert EmptyFruit3", "wait 5.1");
+        return PickFruitManager.Singleton;
+    }
+
+    /// <summary>Presses on the first fruit left, drags what it grabs onto its own basket or
+    /// another, and lets go.</summary>
+    static PickFruit Drag(PickFruitManager manager, bool ownBasket)
+    {
+        Play.Do(Pointer.At("press", manager.pickFruits[0].transform.position));
+        PickFruit held = (PickFruit)manager.touchControls.currentItem;
+        Basket target = ownBasket ? held.basket : manager.baskets.Find(x => x != held.basket);
+        Play.Do(Pointer.At("move", target.BasketPosition()), "wait 0.04", "release");
+        return held;
+    }
+
+    [Fact]
+    public void BasketsGetDistinctFruitByTheColourRule()
+    {
+        for (int seed = 0; seed < 12; seed++)
+        {
+            Play.Level("basket_game");
+            Play.Do("wait 0.02");
+            List<string> fruit = PickFruitManager.Singleton.baskets.ConvertAll(x => x.fruitName);
+            Assert.Equal(3, new HashSet<string>(fruit).Count);
+            bool orangeYellow = fruit.Contains("banana") || fruit.Contains("orange");
+            bool lemonMango = fruit.Contains("lemon") || fruit.Contains("mango");
+            Assert.False(orangeYellow && lemonMango);
+            Assert.Equal(9, PickFruitManager.Singleton.pickFruits.Count);
+            Assert.All(PickFruitManager.Singleton.pickFruits, x => Assert.Equal(x.basket.fruitName, x.fruitName));
+        }
+    }
+
+    [Fact]
+    public void FruitIsThrownFrozenAndScoredInItsOwnBasket()
+    {
+        PickFruitManager manager = Start();
+        Bounds bounds = manager.fruitBounds.bounds;
+        Assert.All(manager.pickFruits, x =>
+        {
+            Assert.InRange(x.transform.position.x, bounds.min.x, bounds.max.x);
+            Assert.InRange(x.transform.position.y, -3f, bounds.max.y);
+            Assert.Equal(100f, x.rigidbody2D.mass);
+            Assert.True(x.collider2D.isTrigger);
+        });
+        Assert.False(GameManager.canPlay);
+        Play.Do("call PickFruitManager StartGame", "wait 0.02");
+        Assert.True(GameManager.canPlay);
+        Assert.Equal(1f, manager.pickFruits[0].rigidbody2D.mass);
+
+        PickFruit fruit = Drag(manager, true);
+        Assert.True(Play.Printed("[audio] Poppy plays poppy_" + fruit.fruitName));
+        Assert.False(manager.openingSequence.IsPlaying);
+        Assert.Equal(1, fruit.basket.state);
+        Assert.True(fruit.basket.fruitFillRenderer.enabled);
+        Assert.Equal(fruit.fruitName + "_fill_state1", fruit.basket.fruitFillRenderer.sprite.name);
+        Assert.Equal(8, manager.pickFruits.Count);
+        Assert.True(Play.Printed("plays basket_congrats"));
+        Assert.True(manager.almaCharacter.boneAnimation.IsPlaying("alma_fruitstand_sad_toWin01"));
+        Assert.False(GameManager.canPlay);
+        Play.Do("trigger Mo ToTalking");
+        Assert.Equal(Translator.GetSpanishFromEnglish(fruit.fruitName), manager.moCharacter.audio.clip.name);
+        Play.Do("wait 1.6", "trigger Mo ToIdle");
+        Assert.True(GameManager.canPlay);
+    }
+
+    [Fact]
+    public void FruitOnAnotherBasketSoundsWrongAndSlidesDown()
+    {
+        PickFruitManager manager = Start();
+        Play.Do("call PickFruitManager StartGame");
+        PickFruit fruit = Drag(manager, false);
+        Assert.True(Play.Printed("plays basket_wrong"));
+        Assert.Equal(9, manager.pickFruits.Count);
+        Play.Do("wait 1.1");
+        Assert.Equal(-4.5f, fruit.transform.position.y, 2);
+        Assert.All(manager.baskets, x => Assert.Equal(0, x.state));
+    }
+
+    [Fact]
+    public void FullBasketsWinAndTheResetDealsANewRound()
+    {
+        PickFruitManager manager = Start();
+        Play.Do("call PickFruitManager StartGame");
+        for (int i = 0; i < 9; i++)
+        {
+            if (i > 0) Play.Do("trigger Mo ToIdle");
+            Drag(manager, true);
+        }
+        Assert.All(manager.baskets, x => Assert.True(x.isFull));
+        Play.Do("wait 0.02");
+        Assert.True(manager.poppyCharacter.boneAnimation.IsPlaying("poppy_fruitstand_win01"));
+        Assert.True(manager.moCharacter.boneAnimation.IsPlaying("mo_fruitstand_win01"));
+        Assert.True(manager.almaCharacter.boneAnimation.IsPlaying("alma_fruitstand_sad_toWin01"));
+        Assert.True(GameObject.Find("WinLabel") != null);
+        Assert.True(Play.Printed("[audio] Fanfare plays fanfare"));
+
+        Play.Do("call WinMenu Reset", "wait 0.02");
+        Assert.Equal(9, manager.pickFruits.Count);
+        Assert.All(manager.baskets, x => Assert.False(x.isFull));
+    }
+}
