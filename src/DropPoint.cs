@@ -100,8 +100,8 @@ public class DropPoint : TouchItem
         Debug.Log("Exit");
         if(col.gameObject.CompareTag("Food"))
         {
-            // Assumes every Food-tagged object also carries PickFruit.
-            col.gameObject.GetComponent<PickFruit>().HoverBasket(false, false);
+            // Every Food-tagged object in this level is a FoodItem.
+            col.gameObject.GetComponent<FoodItem>().Hover(false, false, this);
             // Clears only when the leaving object is the tracked food, so another food's exit
             // keeps it.
             if(currentFood != null && col.gameObject.Equals(currentFood.gameObject))

@@ -39,7 +39,44 @@ public class UIGrid : MonoBehaviour
     public float cellWidth = 200f;
 }
 
-public class UIScrollView : MonoBehaviour { }
+/// <summary>The pointer dragged sideways moves the panel; let go, it springs to the nearest cell
+/// of its grid.</summary>
+public class UIScrollView : MonoBehaviour
+{
+    bool dragging;
+    float lastX;
+
+    void Update()
+    {
+        float x = Input.mousePosition.x;
+        if (Input.GetMouseButtonDown(0))
+        {
+            dragging = true;
+        }
+        else if (dragging && Input.GetMouseButton(0))
+        {
+            Vector3 local = transform.localPosition;
+            transform.localPosition = new Vector3(local.x + (x - lastX) / transform.parent.lossyScale.x, local.y, local.z);
+        }
+        else if (dragging)
+        {
+            dragging = false;
+            float cell = 0;
+            foreach (Transform child in transform)
+            {
+                UIGrid grid = child.GetComponent<UIGrid>();
+                if (grid != null) cell = grid.cellWidth;
+            }
+            SpringPanel spring = GetComponent<SpringPanel>();
+            if (cell > 0 && spring != null)
+            {
+                spring.target = new Vector3((float)System.Math.Round(transform.localPosition.x / cell) * cell, transform.localPosition.y);
+                spring.enabled = true;
+            }
+        }
+        lastX = x;
+    }
+}
 
 public class UIPanel : MonoBehaviour
 {
