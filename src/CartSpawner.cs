@@ -18,9 +18,9 @@ public class CartSpawner : TouchItem {
 	{
 		counter++;
 
-		// The counter wraps after 13, so foodItems needs at least 14 entries; index 0 is reached
-		// only after the first full cycle.
-		if(counter > 13)
+		// The counter wraps at the end of foodItems; index 0 is reached only after the first full
+		// cycle.
+		if(counter >= CheckoutManager.Singleton.foodItems.Length)
 		{
 			counter = 0;
 		}

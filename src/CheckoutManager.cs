@@ -102,6 +102,9 @@ public class CheckoutManager : GameManager
     private void Win()
     {
     	OnWin();
+    	// The items are all bagged at the end of the round, so the bag can be shown.
+    	if(OnBagItems != null)
+    		OnBagItems();
         pauseMenu.gameObject.SetActive(false);
     	winMenu.WinGame();
     }

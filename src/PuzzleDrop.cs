@@ -55,14 +55,14 @@ public class PuzzleDrop : MonoBehaviour
 	void OnTriggerEnter2D(Collider2D _col)
 	{
 		PuzzlePiece piece = _col.GetComponent<PuzzlePiece>();
-		if (piece != null && !isFull)
+		if (piece != null)
 			piece.CheckPiece(piece.puzzleNum == puzzleNum, this);
 	}
 
 	void OnTriggerExit2D(Collider2D _col)
 	{
 		PuzzlePiece piece = _col.GetComponent<PuzzlePiece>();
-		if (piece != null && !isFull)
+		if (piece != null)
 			piece.CheckPiece(false, this);
 	}
 }

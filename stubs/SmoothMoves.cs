@@ -64,7 +64,11 @@ namespace SmoothMoves
         public void FireUserTrigger(string _tag)
         {
             UserTriggerEvent e = new UserTriggerEvent { tag = _tag, animationName = clip };
-            foreach (UserTriggerDelegate d in triggerDelegates.ToArray()) d(e);
+            foreach (UserTriggerDelegate d in triggerDelegates.ToArray())
+            {
+                try { d(e); }
+                catch (System.Exception x) { Debug.LogError(x.GetType().Name + " in " + d.Method.DeclaringType.Name + "." + d.Method.Name + ": " + x.Message); }
+            }
         }
     }
 }
