@@ -1,0 +1,142 @@
+using System.Collections.Generic;
+using SmoothMoves;
+using UnityEngine;
+using Xunit;
+
+public class CheckoutTests
+{
+    static CheckoutManager Start()
+    {
+        Play.Level("checkout_game");
+        // The opening sequence's events: Mo's line, then the game starts.
+        Play.Do("wait 0.02", "call Mo SayLine1", "wait 2.1", "call CheckoutManager StartGame");
+        return CheckoutManager.Singleton;
+    }
+
+    static List<CheckoutItem> Cart()
+    {
+        List<CheckoutItem> items = new List<CheckoutItem>();
+        foreach (GameObject go in GameObject.FindGameObjectsWithTag("Food")) items.Add(go.GetComponent<CheckoutItem>());
+        return items;
+    }
+
+    /// <summary>Drags the item under the pointer from the cart onto the belt.</summary>
+    static CheckoutItem ToBelt(Vector3 at)
+    {
+        Play.Do(Pointer.At("press", at));
+        CheckoutItem item = (CheckoutItem)CheckoutManager.Singleton.touchControl.currentItem;
+        Play.Do("move 1 0", "wait 0.04", "release");
+        return item;
+    }
+
+    static void Scan(CheckoutItem item)
+    {
+        Play.Do("wait 1.6", "trigger Owl Grab", "trigger Mo ToTalking", "wait 1.6", "trigger Mo ToIdle");
+    }
+
+    [Fact]
+    public void CartHoldsFiveDistinctFoods()
+    {
+        for (int seed = 0; seed < 5; seed++)
+        {
+            Play.Level("checkout_game");
+            UnityEngine.Random.seed = seed;
+            Play.Do("wait 0.02");
+            List<string> foods = Cart().ConvertAll(x => x.foodName);
+            Assert.Equal(5, foods.Count);
+            Assert.Equal(5, new HashSet<string>(foods).Count);
+            Assert.All(Cart(), x => Assert.Equal(x.foodName, x.spriteRenderer.sprite.name));
+        }
+    }
+
+    [Fact]
+    public void ItemOnTheBeltIsScannedShownAndNamedInSpanish()
+    {
+        CheckoutManager manager = Start();
+        manager.sequence.Play();
+        CheckoutItem item = ToBelt(Cart()[0].transform.position);
+        Assert.True(Play.Printed("[audio] PoppyCat_Checkout plays poppy_" + item.foodName));
+        Assert.False(manager.sequence.IsPlaying);
+        Assert.Contains(item, ConveyorBelt.Singleton.moveItems);
+        Play.Do("wait 1.6");
+        Assert.Equal(4f, item.transform.position.x, 0);
+        Assert.False(OwlCheckout.canPickup);
+        Assert.True(Play.Get<BoneAnimation>("Owl").IsPlaying("owl_checkout_scanning01"));
+
+        Play.Do("trigger Owl Grab", "wait 0.02");
+        Assert.True(item == null);
+        Assert.Equal("pixel_" + item.foodName, Play.Get<SpriteRenderer>("Screen").sprite.name);
+        Play.Do("wait 1");
+        Assert.Equal("text_checkout", Play.Get<SpriteRenderer>("Screen").sprite.name);
+        Play.Do("trigger Mo ToTalking");
+        Assert.True(Play.Printed("[audio] Mo plays mo_" + Translator.GetSpanishFromEnglish(item.foodName)));
+    }
+
+    [Fact]
+    public void OwlScansOneItemAtATime()
+    {
+        Start();
+        CheckoutItem first = ToBelt(Cart()[0].transform.position);
+        Play.Do("wait 1.6");
+        CheckoutItem second = ToBelt(Cart()[0].transform.position);
+        Play.Do("wait 1");
+        Assert.Equal(1f, second.transform.position.x, 2);
+        Play.Do("trigger Owl Grab", "wait 1");
+        Assert.Equal(1f, second.transform.position.x, 2);
+        Play.Do("trigger Mo ToTalking", "wait 1.6", "trigger Mo ToIdle", "wait 0.5");
+        Assert.True(second.transform.position.x > 1.5f);
+    }
+
+    [Fact]
+    public void FifthScoreWinsAndTheBagGoesOnTheCart()
+    {
+        Start();
+        for (int i = 0; i < 5; i++)
+        {
+            Assert.False(Play.Printed("[audio] Fanfare plays fanfare"));
+            Assert.False(Play.Get<SpriteRenderer>("BagFront").enabled);
+            Scan(ToBelt(Cart()[0].transform.position));
+        }
+        Assert.True(Play.Printed("[audio] Fanfare plays fanfare"));
+        Assert.True(Play.Printed("[anim] PoppyCat_Checkout plays poppy_checkout_win01"));
+        Assert.True(Play.Printed("[anim] Mo plays mo_checkout_win01"));
+        Assert.True(GameObject.Find("PauseMenu") == null);
+        Assert.True(Play.Get<SpriteRenderer>("BagFront").enabled);
+        Play.Do("click Bag");
+        Assert.Same(GameObject.Find("cart foreground").transform, GameObject.Find("Bag").transform.parent);
+    }
+
+    [Fact]
+    public void ItemLeftIdleGoesBackToTheCartWithAPuff()
+    {
+        Start();
+        Play.Do(Pointer.At("press", Cart()[0].transform.position));
+        CheckoutItem item = (CheckoutItem)CheckoutManager.Singleton.touchControl.currentItem;
+        Vector3 home = item.cartParent.position + item.foodStartPosition;
+        Play.Do("move -2 3", "release", "wait 1.9");
+        Assert.Equal(3f, item.transform.position.y, 2);
+        Play.Do("wait 0.2");
+        Assert.Equal(home, item.transform.position);
+        Assert.True(Play.Printed("[audio] Puff(Clone) plays puff"));
+    }
+
+    [Fact]
+    public void CartTapsSpawnTheFoodsInTurn()
+    {
+        CheckoutManager manager = Start();
+        Vector3 cart = GameObject.Find("Cart").transform.position;
+        List<string> spawned = new List<string>();
+        for (int i = 0; i < 15; i++)
+        {
+            int before = GameObject.FindGameObjectsWithTag("Food").Length;
+            // Items spawned on the cart lie over it, so each tap first moves them off.
+            foreach (GameObject go in GameObject.FindGameObjectsWithTag("Food")) if (go.transform.position == cart) go.transform.position = new Vector3(-8, 4, 0);
+            Play.Do(Pointer.At("press", cart), "release");
+            GameObject[] food = GameObject.FindGameObjectsWithTag("Food");
+            Assert.Equal(before + 1, food.Length);
+            spawned.Add(food[food.Length - 1].GetComponent<CheckoutItem>().foodName);
+        }
+        Assert.Equal(new List<string>(manager.foodItems).GetRange(1, 12), spawned.GetRange(0, 12));
+        Assert.Equal(new[] { "apple", "banana", "coconut" }, spawned.GetRange(12, 3));
+    }
+}
