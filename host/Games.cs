@@ -28,7 +28,7 @@ namespace Host
         {
             GameObject go = Obj("WinMenu");
             WinMenu win = go.AddComponent<WinMenu>();
-            win.nextLevel = nextLevel;
+            win.nextLevel = (Translator.currentTerritory == Translator.Territory.UkCastillian ? "uk_" : "") + nextLevel;
             win.isPuzzleGame = isPuzzleGame;
             win.tween = go.AddComponent<UIPlayTween>();
             win.tween.tweenTarget = Obj("WinTween", go);

@@ -60,6 +60,7 @@ public class BasketTests
         PickFruit fruit = Drag(manager, true);
         Assert.True(Play.Printed("[audio] Poppy plays poppy_" + fruit.fruitName));
         Assert.False(manager.openingSequence.IsPlaying);
+        Assert.False(manager.openingSequence.IsPlaying);
         Assert.Equal(1, fruit.basket.state);
         Assert.True(fruit.basket.fruitFillRenderer.enabled);
         Assert.Equal(fruit.fruitName + "_fill_state1", fruit.basket.fruitFillRenderer.sprite.name);
