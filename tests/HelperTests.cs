@@ -28,6 +28,18 @@ public class HelperTests
     }
 
     [Fact]
+    public void UnreadableExpansionFileKeepsTheSceneWithTheLabel()
+    {
+        string folder = Directory.CreateTempSubdirectory().FullName;
+        File.CreateSymbolicLink(Path.Combine(folder, "main.1.com.example.market.obb"), "/no/such/file");
+        Play.Start(android: folder);
+        Play.Do("wait 1");
+        Assert.True(Play.Printed("[error] www error"));
+        Assert.True(GameObject.Find("Label") != null);
+        Assert.False(Play.Printed("[level] loading MainMenu"));
+    }
+
+    [Fact]
     public void NoExternalStorageShowsTheLabel()
     {
         Play.Start(android: "/no/such/folder");

@@ -37,9 +37,13 @@ namespace UnityEngine
         {
             url = _url;
             const string scheme = "file://";
-            if (!url.StartsWith(scheme)) error = "no network here";
-            else if (!File.Exists(url.Substring(scheme.Length))) error = "file not found: " + url.Substring(scheme.Length);
-            else bytes = File.ReadAllBytes(url.Substring(scheme.Length));
+            if (!url.StartsWith(scheme))
+            {
+                error = "no network here";
+                return;
+            }
+            try { bytes = File.ReadAllBytes(url.Substring(scheme.Length)); }
+            catch (IOException e) { error = e.Message; }
         }
 
         public static WWW LoadFromCacheOrDownload(string _url, int version) { return new WWW(_url); }
