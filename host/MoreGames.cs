@@ -61,6 +61,7 @@ namespace Host
 
             GameObject itemObject = Obj("SandwichItem");
             SandwichItem item = Item<SandwichItem>(itemObject, "Sandwich");
+            item.canGrab = true;
             item.particles = Obj("Particles", itemObject).AddComponent<ParticleSystem>();
             item.hideTime = 1f;
             item.destroyTime = 1f;
@@ -182,6 +183,7 @@ namespace Host
 
             CartSpawner spawner = Item<CartSpawner>(Obj("Cart", null, -5, -3));
             spawner.canGrab = true;
+            spawner.boxCollider.size = new Vector2(3, 2);
             spawner.checkoutItem = item;
             Obj("CheckoutSpawn").AddComponent<CheckoutSpawn>().localPosition = new Vector3(0, -0.5f, 0);
             GameObject bagObject = Obj("Bag", null, 5.67f, 0);
@@ -227,8 +229,6 @@ namespace Host
                 slot.puzzlePiece = piece;
                 slot.winMenu = win;
             }
-            // The puzzle opens with no sequence: play starts with the level.
-            GameManager.canPlay = true;
         }
     }
 }

@@ -15,14 +15,14 @@ public class CheckoutBag : TouchButton {
 	void OnEnable()
 	{
 		CheckoutManager.OnBagItems += CanPress;
-		// OnClicking is static and not removed in OnDisable, so a disabled bag keeps receiving
-		// clicks.
+		// OnClicking is static, so OnDisable takes BagClicked off it again.
 		TouchButton.OnClicking += BagClicked;
 	}
 
 	void OnDisable()
 	{
 		CheckoutManager.OnBagItems -= CanPress;
+		TouchButton.OnClicking -= BagClicked;
 	}
 
 	void CanPress()

@@ -12,11 +12,12 @@ public class GameManager : MonoBehaviour
 	public TouchControls touchControl;
 
 	/// <summary>
-	/// Runs the drag loop of the touch controls while play is allowed.
+	/// Runs the drag loop of the touch controls while play is allowed, and while an item is held,
+	/// so that its release lets it go even when play has paused.
 	/// </summary>
 	protected void FixedUpdate()
 	{
-		if (canPlay && touchControl != null)
+		if (touchControl != null && (canPlay || touchControl.currentItem != null))
 			touchControl.Control();
 	}
 

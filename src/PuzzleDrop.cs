@@ -61,8 +61,9 @@ public class PuzzleDrop : MonoBehaviour
 
 	void OnTriggerExit2D(Collider2D _col)
 	{
+		// Only the slot the piece was last over clears its drop; a slot it left earlier keeps it.
 		PuzzlePiece piece = _col.GetComponent<PuzzlePiece>();
-		if (piece != null)
+		if (piece != null && piece.puzzleDrop == this)
 			piece.CheckPiece(false, this);
 	}
 }

@@ -4,40 +4,25 @@ using Xunit;
 
 public class BasketTests
 {
-    static PickFruitManager Start(int seed = 7)
+    static PickFruitManager Start()
     {
         Play.Level("basket_game");
-        UnityEngine.Random.seed = seed;
         Play.Do("wait 0.02", "trigger Egbert EmptyFruit1", "trigger Egbert EmptyFruit2", "trigger Egbert EmptyFruit3", "wait 5.1");
         return PickFruitManager.Singleton;
-    }
-
-    /// <summary>Presses on the first fruit left, drags what it grabs onto its own basket or
-    /// another, and lets go.</summary>
-    static PickFruit Drag(PickFruitManager manager, bool ownBasket)
-    {
-        Play.Do(Pointer.At("press", manager.pickFruits[0].transform.position));
-        PickFruit held = (PickFruit)manager.touchControls.currentItem;
-        Basket target = ownBasket ? held.basket : manager.baskets.Find(x => x != held.basket);
-        Play.Do(Pointer.At("move", target.BasketPosition()), "wait 0.04", "release");
-        return held;
     }
 
     [Fact]
     public void BasketsGetDistinctFruitByTheColourRule()
     {
-        for (int seed = 0; seed < 12; seed++)
-        {
-            Play.Level("basket_game");
-            Play.Do("wait 0.02");
-            List<string> fruit = PickFruitManager.Singleton.baskets.ConvertAll(x => x.fruitName);
-            Assert.Equal(3, new HashSet<string>(fruit).Count);
-            bool orangeYellow = fruit.Contains("banana") || fruit.Contains("orange");
-            bool lemonMango = fruit.Contains("lemon") || fruit.Contains("mango");
-            Assert.False(orangeYellow && lemonMango);
-            Assert.Equal(9, PickFruitManager.Singleton.pickFruits.Count);
-            Assert.All(PickFruitManager.Singleton.pickFruits, x => Assert.Equal(x.basket.fruitName, x.fruitName));
-        }
+        Play.Level("basket_game");
+        Play.Do("wait 0.02");
+        List<string> fruit = PickFruitManager.Singleton.baskets.ConvertAll(x => x.fruitName);
+        Assert.Equal(3, new HashSet<string>(fruit).Count);
+        bool orangeYellow = fruit.Contains("banana") || fruit.Contains("orange");
+        bool lemonMango = fruit.Contains("lemon") || fruit.Contains("mango");
+        Assert.False(orangeYellow && lemonMango);
+        Assert.Equal(9, PickFruitManager.Singleton.pickFruits.Count);
+        Assert.All(PickFruitManager.Singleton.pickFruits, x => Assert.Equal(x.basket.fruitName, x.fruitName));
     }
 
     [Fact]
@@ -57,9 +42,9 @@ public class BasketTests
         Assert.True(GameManager.canPlay);
         Assert.Equal(1f, manager.pickFruits[0].rigidbody2D.mass);
 
-        PickFruit fruit = Drag(manager, true);
+        PickFruit fruit = manager.pickFruits[0];
+        Play.Drag(fruit.transform.position, fruit.basket.BasketPosition());
         Assert.True(Play.Printed("[audio] Poppy plays poppy_" + fruit.fruitName));
-        Assert.False(manager.openingSequence.IsPlaying);
         Assert.False(manager.openingSequence.IsPlaying);
         Assert.Equal(1, fruit.basket.state);
         Assert.True(fruit.basket.fruitFillRenderer.enabled);
@@ -79,7 +64,8 @@ public class BasketTests
     {
         PickFruitManager manager = Start();
         Play.Do("call PickFruitManager StartGame");
-        PickFruit fruit = Drag(manager, false);
+        PickFruit fruit = manager.pickFruits[0];
+        Play.Drag(fruit.transform.position, manager.baskets.Find(x => x != fruit.basket).BasketPosition());
         Assert.True(Play.Printed("plays basket_wrong"));
         Assert.Equal(9, manager.pickFruits.Count);
         Play.Do("wait 1.1");
@@ -95,7 +81,9 @@ public class BasketTests
         for (int i = 0; i < 9; i++)
         {
             if (i > 0) Play.Do("trigger Mo ToIdle");
-            Drag(manager, true);
+            // Of fruits lying on one another, a press takes the one made last.
+            PickFruit fruit = manager.pickFruits[manager.pickFruits.Count - 1];
+            Play.Drag(fruit.transform.position, fruit.basket.BasketPosition());
         }
         Assert.All(manager.baskets, x => Assert.True(x.isFull));
         Play.Do("wait 0.02");

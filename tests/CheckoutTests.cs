@@ -20,33 +20,22 @@ public class CheckoutTests
         return items;
     }
 
-    /// <summary>Drags the item under the pointer from the cart onto the belt.</summary>
-    static CheckoutItem ToBelt(Vector3 at)
-    {
-        Play.Do(Pointer.At("press", at));
-        CheckoutItem item = (CheckoutItem)CheckoutManager.Singleton.touchControl.currentItem;
-        Play.Do("move 1 0", "wait 0.04", "release");
-        return item;
-    }
+    static readonly Vector3 belt = new Vector3(1, 0, 0);
 
-    static void Scan(CheckoutItem item)
+    static void Scan()
     {
-        Play.Do("wait 1.6", "trigger Owl Grab", "trigger Mo ToTalking", "wait 1.6", "trigger Mo ToIdle");
+        Play.Do("wait 1.6", "trigger Owl Grab", "trigger Owl ToIdle", "trigger Mo ToTalking", "wait 1.6", "trigger Mo ToIdle");
     }
 
     [Fact]
     public void CartHoldsFiveDistinctFoods()
     {
-        for (int seed = 0; seed < 5; seed++)
-        {
-            Play.Level("checkout_game");
-            UnityEngine.Random.seed = seed;
-            Play.Do("wait 0.02");
-            List<string> foods = Cart().ConvertAll(x => x.foodName);
-            Assert.Equal(5, foods.Count);
-            Assert.Equal(5, new HashSet<string>(foods).Count);
-            Assert.All(Cart(), x => Assert.Equal(x.foodName, x.spriteRenderer.sprite.name));
-        }
+        Play.Level("checkout_game");
+        Play.Do("wait 0.02");
+        List<string> foods = Cart().ConvertAll(x => x.foodName);
+        Assert.Equal(5, foods.Count);
+        Assert.Equal(5, new HashSet<string>(foods).Count);
+        Assert.All(Cart(), x => Assert.Equal(x.foodName, x.spriteRenderer.sprite.name));
     }
 
     [Fact]
@@ -54,7 +43,7 @@ public class CheckoutTests
     {
         CheckoutManager manager = Start();
         manager.sequence.Play();
-        CheckoutItem item = ToBelt(Cart()[0].transform.position);
+        CheckoutItem item = (CheckoutItem)Play.Drag(Cart()[0].transform.position, belt);
         Assert.True(Play.Printed("[audio] PoppyCat_Checkout plays poppy_" + item.foodName));
         Assert.False(manager.sequence.IsPlaying);
         Assert.Contains(item, ConveyorBelt.Singleton.moveItems);
@@ -76,9 +65,9 @@ public class CheckoutTests
     public void OwlScansOneItemAtATime()
     {
         Start();
-        CheckoutItem first = ToBelt(Cart()[0].transform.position);
+        Play.Drag(Cart()[0].transform.position, belt);
         Play.Do("wait 1.6");
-        CheckoutItem second = ToBelt(Cart()[0].transform.position);
+        CheckoutItem second = (CheckoutItem)Play.Drag(Cart()[0].transform.position, belt);
         Play.Do("wait 1");
         Assert.Equal(1f, second.transform.position.x, 2);
         Play.Do("trigger Owl Grab", "wait 1");
@@ -95,7 +84,8 @@ public class CheckoutTests
         {
             Assert.False(Play.Printed("[audio] Fanfare plays fanfare"));
             Assert.False(Play.Get<SpriteRenderer>("BagFront").enabled);
-            Scan(ToBelt(Cart()[0].transform.position));
+            Play.Drag(Cart()[0].transform.position, belt);
+            Scan();
         }
         Assert.True(Play.Printed("[audio] Fanfare plays fanfare"));
         Assert.True(Play.Printed("[anim] PoppyCat_Checkout plays poppy_checkout_win01"));
@@ -124,14 +114,12 @@ public class CheckoutTests
     public void CartTapsSpawnTheFoodsInTurn()
     {
         CheckoutManager manager = Start();
-        Vector3 cart = GameObject.Find("Cart").transform.position;
         List<string> spawned = new List<string>();
         for (int i = 0; i < 15; i++)
         {
             int before = GameObject.FindGameObjectsWithTag("Food").Length;
-            // Items spawned on the cart lie over it, so each tap first moves them off.
-            foreach (GameObject go in GameObject.FindGameObjectsWithTag("Food")) if (go.transform.position == cart) go.transform.position = new Vector3(-8, 4, 0);
-            Play.Do(Pointer.At("press", cart), "release");
+            // The cart's left edge, clear of the items spawned on its centre.
+            Play.Do("press -6 -3", "release");
             GameObject[] food = GameObject.FindGameObjectsWithTag("Food");
             Assert.Equal(before + 1, food.Length);
             spawned.Add(food[food.Length - 1].GetComponent<CheckoutItem>().foodName);

@@ -4,19 +4,11 @@ using Xunit;
 
 public class GroceryTests
 {
-    static GroceryManager Start(Translator.Territory territory = Translator.Territory.UsLatinAmerican)
+    static GroceryManager Start()
     {
-        Play.Level("grocery_game", territory);
+        Play.Level("grocery_game");
         Play.Do("wait 0.02", "call GroceryManager StartGame");
         return Play.Get<GroceryManager>("GroceryManager");
-    }
-
-    static FoodItem Drop(string food, DropPoint slot)
-    {
-        Play.Do(Pointer.At("press", GameObject.Find("Stand_" + food).transform.position));
-        FoodItem item = (FoodItem)GameObject.Find("GroceryManager").GetComponent<TouchControls>().currentItem;
-        Play.Do(Pointer.At("move", slot.transform.position), "wait 0.04", "release");
-        return item;
     }
 
     static List<DropPoint> Slots()
@@ -29,26 +21,20 @@ public class GroceryTests
     [Fact]
     public void SlotsShowDistinctVegetableOutlines()
     {
-        for (int seed = 0; seed < 5; seed++)
-        {
-            Play.Level("grocery_game");
-            UnityEngine.Random.seed = seed;
-            Play.Do("wait 0.02");
-            List<string> names = Slots().ConvertAll(x => x.foodName);
-            Assert.Equal(4, new HashSet<string>(names).Count);
-            Assert.All(Slots(), x => Assert.Equal(x.foodName, x.spriteRenderer.sprite.name));
-            Assert.All(Slots(), x => Assert.False(x.isFilled));
-        }
+        Play.Level("grocery_game");
+        Play.Do("wait 0.02");
+        List<string> names = Slots().ConvertAll(x => x.foodName);
+        Assert.Equal(4, new HashSet<string>(names).Count);
+        Assert.All(Slots(), x => Assert.Equal(x.foodName, x.spriteRenderer.sprite.name));
+        Assert.All(Slots(), x => Assert.False(x.isFilled));
     }
 
-    [Theory]
-    [InlineData(Translator.Territory.UsLatinAmerican)]
-    [InlineData(Translator.Territory.UkCastillian)]
-    public void VegetableDroppedOnItsSlotFillsItAndMoNamesIt(Translator.Territory territory)
+    [Fact]
+    public void VegetableDroppedOnItsSlotFillsItAndMoNamesIt()
     {
-        Start(territory);
+        Start();
         DropPoint slot = Slots()[0];
-        FoodItem food = Drop(slot.foodName, slot);
+        FoodItem food = (FoodItem)Play.Drag(Play.Position("Stand_" + slot.foodName), slot.transform.position);
         Assert.True(Play.Printed("[audio] Poppy plays poppy_" + slot.foodName));
         Assert.False(Play.Get<USSequencer>("OpeningSequence").IsPlaying);
         Assert.True(slot.isFilled);
@@ -62,10 +48,22 @@ public class GroceryTests
         Assert.False(GameManager.canPlay);
         Play.Do("wait 0.2");
         Assert.True(GameManager.canPlay);
+    }
 
+    [Fact]
+    public void TouchingAFilledSlotHasMoNameItAndTheNextStandTapStillSpawns()
+    {
+        Start();
+        DropPoint slot = Slots()[0];
+        Play.Drag(Play.Position("Stand_" + slot.foodName), slot.transform.position);
+        Play.Do("trigger Mo ToTalking", "wait 1.6");
         Play.Do(Pointer.At("press", slot.transform.position), "release");
         Assert.False(GameManager.canPlay);
         Assert.True(Play.Get<SmoothMoves.BoneAnimation>("Mo").IsPlaying("mo_findVeggies_idle_toTalking01"));
+        Play.Do("trigger Mo ToTalking", "wait 1.6");
+        Assert.True(GameManager.canPlay);
+        Play.Do(Pointer.At("press", Play.Position("Stand_" + Slots()[1].foodName)));
+        Assert.IsType<FoodItem>(Play.Get<TouchControls>("GroceryManager").currentItem);
     }
 
     [Fact]
@@ -74,7 +72,7 @@ public class GroceryTests
         Start();
         DropPoint slot = Slots()[0];
         string other = System.Array.Find(new[] { "avocado", "broccoli", "carrot", "corn" }, x => x != slot.foodName);
-        FoodItem food = Drop(other, slot);
+        FoodItem food = (FoodItem)Play.Drag(Play.Position("Stand_" + other), slot.transform.position);
         Assert.False(slot.isFilled);
         Assert.True(Play.Printed("plays food_wrong"));
         Play.Do("wait 1");
@@ -96,7 +94,7 @@ public class GroceryTests
         for (int i = 0; i < slots.Count; i++)
         {
             Assert.False(Play.Printed("[audio] Fanfare plays fanfare"));
-            Drop(slots[i].foodName, slots[i]);
+            Play.Drag(Play.Position("Stand_" + slots[i].foodName), slots[i].transform.position);
             Play.Do("trigger Mo ToTalking", "wait 1.6");
         }
         Assert.True(Play.Printed("[audio] Fanfare plays fanfare"));

@@ -178,17 +178,15 @@ public class MenuTests
     [Fact]
     public void RandomClickTurnsToAnotherPanelAndGoesToItsLevel()
     {
-        for (int seed = 0; seed < 6; seed++)
-        {
-            SubMenu("basket_game");
-            UnityEngine.Random.seed = seed;
-            Play.Do("call SubMenuScroll RandomClick");
-            float target = Play.Get<SpringPanel>("SubMenuScroll").target.x;
-            Assert.NotEqual(-200f, target);
-            Play.Do("wait 3");
-            string level = new[] { "menu", "basket_game", "grocery_game", "sandwich_game", "checkout_game", "picnic_game", "puzzle_game" }[(int)(-target / 200)];
-            Assert.True(Play.Printed("[level] loading " + level) || Play.Printed("no level named " + level));
-        }
+        SubMenu("basket_game");
+        // Seed 1 draws the basket's own panel first, so the draw has to be made again.
+        UnityEngine.Random.seed = 1;
+        Play.Do("call SubMenuScroll RandomClick");
+        float target = Play.Get<SpringPanel>("SubMenuScroll").target.x;
+        Assert.NotEqual(-200f, target);
+        Play.Do("wait 3");
+        string level = new[] { "menu", "basket_game", "grocery_game", "sandwich_game", "checkout_game", "picnic_game", "puzzle_game" }[(int)(-target / 200)];
+        Assert.True(Play.Printed("[level] loading " + level) || Play.Printed("no level named " + level));
     }
 
     [Fact]

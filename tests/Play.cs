@@ -41,6 +41,18 @@ static class Play
     }
 
     public static bool Printed(string text) { return Output.ToString().Contains(text); }
+
+    public static Vector3 Position(string name) { return GameObject.Find(name).transform.position; }
+
+    /// <summary>Presses at one point, drags what the level's touch controls then hold to another,
+    /// lets go, and returns that item.</summary>
+    public static TouchItem Drag(Vector3 from, Vector3 to)
+    {
+        Do(Pointer.At("press", from));
+        TouchItem held = Engine.Objects.Find(x => x.GetComponent<TouchControls>() != null).GetComponent<TouchControls>().currentItem;
+        Do(Pointer.At("move", to), "wait 0.04", "release");
+        return held;
+    }
 }
 
 static class Pointer

@@ -5,14 +5,25 @@ public class PuzzleAndWinTests
 {
     static void Drag(string piece, string to)
     {
-        Play.Do(Pointer.At("press", GameObject.Find(piece).transform.position), Pointer.At("move", GameObject.Find(to).transform.position), "wait 0.04", "release");
+        Play.Drag(Play.Position(piece), Play.Position(to));
+    }
+
+    static void Start()
+    {
+        GameManager.canPlay = false;
+        Play.Level("puzzle_game");
+        Play.Do("wait 0.02", "call PuzzleGame StartGame");
     }
 
     [Fact]
-    public void PieceLocksOnItsOwnSlotAndSlidesAwayFromAnother()
+    public void PieceLocksOnItsOwnSlotOnceTheGameStartsAndSlidesAwayFromAnother()
     {
+        GameManager.canPlay = false;
         Play.Level("puzzle_game");
         Play.Do("wait 0.02");
+        Drag("Piece1", "Slot1");
+        Assert.False(Play.Get<PuzzleDrop>("Slot1").isFull);
+        Play.Do("call PuzzleGame StartGame");
         Drag("Piece1", "Slot1");
         PuzzlePiece piece = Play.Get<PuzzlePiece>("Piece1");
         Assert.True(Play.Get<PuzzleDrop>("Slot1").isFull);
@@ -33,10 +44,17 @@ public class PuzzleAndWinTests
     }
 
     [Fact]
+    public void PieceMovedFromAnotherSlotOntoItsOwnLocks()
+    {
+        Start();
+        Play.Do(Pointer.At("press", Play.Position("Piece1")), Pointer.At("move", Play.Position("Slot2")), Pointer.At("move", Play.Position("Slot1")), "release");
+        Assert.True(Play.Get<PuzzleDrop>("Slot1").isFull);
+    }
+
+    [Fact]
     public void FullPuzzleWinsFlipsToReplayAndReplayStartsAgain()
     {
-        Play.Level("puzzle_game");
-        Play.Do("wait 0.02");
+        Start();
         Vector3 start = GameObject.Find("Piece4").transform.position;
         for (int i = 1; i <= 4; i++) Drag("Piece" + i, "Slot" + i);
         Play.Do("wait 0.02");

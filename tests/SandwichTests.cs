@@ -14,17 +14,18 @@ public class SandwichTests
     /// <summary>Takes an item from a spawner and lets it go on the stack; Mo names it.</summary>
     static SandwichItem Stack(string food)
     {
-        Play.Do(Pointer.At("press", GameObject.Find("Spawn_" + food).transform.position));
-        SandwichItem item = (SandwichItem)SandwichManager.Singleton.touchControl.currentItem;
-        Play.Do("move -1 -2.5", "wait 0.04", "release", "trigger Mo ToTalking", "wait 1.6");
+        SandwichItem item = (SandwichItem)Play.Drag(Play.Position("Spawn_" + food), stack);
+        Play.Do("trigger Mo ToTalking", "wait 1.6");
         return item;
     }
+
+    static readonly Vector3 stack = new Vector3(-1, -2.5f, 0);
 
     [Fact]
     public void BreadIsTheBottomAndFillingsStackWithMoNamingEach()
     {
         SandwichManager manager = Start();
-        Play.Do(Pointer.At("press", GameObject.Find("Spawn_roll").transform.position));
+        Play.Do(Pointer.At("press", Play.Position("Spawn_roll")));
         Assert.True(Play.Printed("[audio] Poppy plays poppy_roll"));
         Assert.False(manager.sequencer.IsPlaying);
         Play.Do("move -1 -2.5", "wait 0.04", "release");
@@ -104,12 +105,34 @@ public class SandwichTests
     public void ItemLetGoOffTheStackDisappears()
     {
         SandwichManager manager = Start();
-        Play.Do(Pointer.At("press", GameObject.Find("Spawn_roll").transform.position));
-        SandwichItem item = (SandwichItem)manager.touchControl.currentItem;
-        Play.Do("move 0 3", "release", "wait 1.02");
+        SandwichItem item = (SandwichItem)Play.Drag(Play.Position("Spawn_roll"), new Vector3(0, 3, 0));
+        Play.Do("wait 1.02");
         Assert.False(item.spriteRenderer.enabled);
         Play.Do("wait 1");
         Assert.True(item == null);
         Assert.Empty(manager.sandwich);
+    }
+
+    [Fact]
+    public void FadingItemTouchedAgainStopsFadingAndCanBeStacked()
+    {
+        SandwichManager manager = Start();
+        SandwichItem item = (SandwichItem)Play.Drag(Play.Position("Spawn_roll"), new Vector3(0, 3, 0));
+        Play.Do("wait 0.5");
+        Play.Drag(new Vector3(0, 3, 0), stack);
+        Play.Do("trigger Mo ToTalking", "wait 2");
+        Assert.True(item.spriteRenderer.enabled);
+        Assert.Same(item, manager.sandwich[0]);
+    }
+
+    [Fact]
+    public void BagOfAPastCheckoutTakesNoZuzuButtonClick()
+    {
+        Play.Level("checkout_game");
+        Play.Do("wait 0.02");
+        Start();
+        Stack("wheat");
+        Play.Do("click ZuzuButton");
+        Assert.False(Play.Printed("Bag Press"));
     }
 }

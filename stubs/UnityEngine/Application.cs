@@ -43,7 +43,7 @@ namespace UnityEngine
                 return;
             }
             try { bytes = File.ReadAllBytes(url.Substring(scheme.Length)); }
-            catch (IOException e) { error = e.Message; }
+            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) { error = e.Message; }
         }
 
         public static WWW LoadFromCacheOrDownload(string _url, int version) { return new WWW(_url); }
