@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Base of the talking characters: plays their bone animations, speaks emotes from the SoundPool
-/// and reacts to a touch, which is a click on the character's collider.
+/// and hands a touch, which is a click on the character's collider, to Touched for a character
+/// that reacts to one.
 /// </summary>
 public class Character : MonoBehaviour
 {
@@ -40,8 +41,7 @@ public class Character : MonoBehaviour
 
 	public void StopEmotting()
 	{
-		if (audio != null)
-			audio.Stop();
+		audio.Stop();
 		PlayAnimation(idleAnimation);
 	}
 
@@ -57,8 +57,6 @@ public class Character : MonoBehaviour
 
 	public virtual void Touched()
 	{
-		if (CanTouch())
-			PlayAnimation(touchAnimation);
 	}
 
 	/// <summary>
@@ -66,7 +64,7 @@ public class Character : MonoBehaviour
 	/// </summary>
 	public bool CanTouch()
 	{
-		return GameManager.canPlay && collider != null && collider.enabled;
+		return GameManager.canPlay && collider.enabled;
 	}
 
 	void OnClick()

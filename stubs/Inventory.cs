@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class InvBaseItem
 {
-    public enum Slot { None, Weapon, Shield, Body, Shoulders, Bracers, Boots, Trinket }
+    public enum Slot { None, Weapon }
 
     public int id16;
     public string name;

@@ -114,17 +114,13 @@ public class UIPlaySound : MonoBehaviour
 
 public class UITweener : MonoBehaviour
 {
-    public float tweenFactor;
-    public bool forward = true;
-
     public void Play(bool _forward)
     {
-        forward = _forward;
         enabled = true;
         Engine.Print("[tween] " + name + " plays " + (_forward ? "forward" : "in reverse"));
     }
 
-    public void ResetToBeginning() { tweenFactor = forward ? 0f : 1f; }
+    public void ResetToBeginning() { }
 }
 
 public class UIPlayTween : MonoBehaviour

@@ -47,7 +47,7 @@ public class GA
 
 public class GA_Submit
 {
-    public enum CategoryType { GA_Event, GA_Log, GA_Purchase, GA_User, GA_Error }
+    public enum CategoryType { GA_Event, GA_User }
 }
 
 public static class GA_Queue

@@ -1,6 +1,6 @@
-// Stand-in for the SmoothMoves bone animation library: a BoneAnimation keeps the clip it plays,
-// its hidden bones and swapped textures, and calls its registered user-trigger delegates. The
-// animation data's part, firing a user trigger, is the host's (FireUserTrigger).
+// Stand-in for the SmoothMoves bone animation library: a BoneAnimation keeps the clip it plays and
+// its swapped textures, and calls its registered user-trigger delegates. The animation data's
+// part, firing a user trigger, is the host's (FireUserTrigger).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -20,7 +20,6 @@ namespace SmoothMoves
         public Renderer mRenderer;
         public string clip;
         public bool isPlaying;
-        public List<string> hiddenBones = new List<string>();
         public Dictionary<string, string> swappedTextures = new Dictionary<string, string>();
         List<UserTriggerDelegate> triggerDelegates = new List<UserTriggerDelegate>();
 
@@ -42,11 +41,7 @@ namespace SmoothMoves
         public void Rewind() { }
         public bool IsPlaying(string _clip) { return isPlaying && clip == _clip; }
 
-        public void HideBone(string bone, bool hide)
-        {
-            hiddenBones.Remove(bone);
-            if (hide) hiddenBones.Add(bone);
-        }
+        public void HideBone(string bone, bool hide) { }
 
         public void SwapTexture(string fromAtlas, string fromTexture, string toAtlas, string toTexture)
         {

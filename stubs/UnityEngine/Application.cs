@@ -17,32 +17,27 @@ namespace UnityEngine
         public static void OpenURL(string url) { Engine.Print("[url] " + url); }
     }
 
-    public class YieldInstruction { }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal float seconds;
 
         public WaitForSeconds(float _seconds) { seconds = _seconds; }
     }
 
-    public class WWW : YieldInstruction
+    public class WWW
     {
-        public string url;
         public string error;
-        public byte[] bytes;
         public bool isDone = true;
 
         public WWW(string _url)
         {
-            url = _url;
             const string scheme = "file://";
-            if (!url.StartsWith(scheme))
+            if (!_url.StartsWith(scheme))
             {
                 error = "no network here";
                 return;
             }
-            try { bytes = File.ReadAllBytes(url.Substring(scheme.Length)); }
+            try { File.ReadAllBytes(_url.Substring(scheme.Length)); }
             catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) { error = e.Message; }
         }
 

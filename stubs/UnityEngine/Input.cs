@@ -3,11 +3,10 @@
 // frame. Screen points map one to one onto world points.
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary }
 
     public struct Touch
     {
-        public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
     }
@@ -38,7 +37,7 @@ namespace UnityEngine
         /// <summary>Two touches that both move by dx to the right during the next frame.</summary>
         public static void Swipe(float _dx)
         {
-            Touch touch = new Touch { position = pointer, deltaPosition = new Vector2(_dx, 0), phase = TouchPhase.Moved };
+            Touch touch = new Touch { deltaPosition = new Vector2(_dx, 0), phase = TouchPhase.Moved };
             swipe = new Touch[] { touch, touch };
         }
 
@@ -58,7 +57,7 @@ namespace UnityEngine
             if (swipe != null) return swipe[index];
             Vector2 delta = pointer - lastPointer;
             TouchPhase phase = !wasDown ? TouchPhase.Began : delta.x != 0 || delta.y != 0 ? TouchPhase.Moved : TouchPhase.Stationary;
-            return new Touch { position = pointer, deltaPosition = delta, phase = phase };
+            return new Touch { deltaPosition = delta, phase = phase };
         }
 
         public static bool GetMouseButton(int button) { return button == 0 && down; }

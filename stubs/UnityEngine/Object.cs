@@ -59,8 +59,6 @@ namespace UnityEngine
         internal bool active = true;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string _name)
         {
             name = _name;
@@ -117,15 +115,6 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, false, null); }
-
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, true, value); }
-
-        void SendMessage(string methodName, bool hasArg, object value)
-        {
-            if (!Engine.SendMessage(this, methodName, hasArg, value)) Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
-        }
-
         public static GameObject Find(string _name)
         {
             foreach (GameObject go in Engine.objects.ToArray())
@@ -148,12 +137,9 @@ namespace UnityEngine
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner.transform; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
         public bool CompareTag(string _tag) { return owner.tag == _tag; }
         public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
-        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
 
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }

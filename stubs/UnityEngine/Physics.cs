@@ -3,7 +3,7 @@
 // Rigidbody2D only keeps its fields: nothing moves by physics here.
 namespace UnityEngine
 {
-    public enum RigidbodySleepMode2D { NeverSleep, StartAwake, StartAsleep }
+    public enum RigidbodySleepMode2D { StartAsleep }
 
     public class Collider2D : Behaviour
     {
@@ -56,10 +56,8 @@ namespace UnityEngine
         public float drag;
         public float mass = 1f;
         public RigidbodySleepMode2D sleepMode;
-        public bool sleeping;
-
-        public void Sleep() { sleeping = true; }
-        public void WakeUp() { sleeping = false; }
+        public void Sleep() { }
+        public void WakeUp() { }
     }
 
     public static class Physics2D

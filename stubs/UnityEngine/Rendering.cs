@@ -6,23 +6,17 @@ namespace UnityEngine
 {
     public class Texture : Object
     {
-        public int width;
-        public int height;
-
-        public Texture() { }
         public Texture(string _name) { name = _name; }
     }
 
     public class Sprite : Object
     {
-        public Texture texture;
         public Bounds bounds;
 
         /// <summary>A sprite of the given pixel size, at 100 pixels a unit, centred.</summary>
         public Sprite(string _name, int _width, int _height)
         {
             name = _name;
-            texture = new Texture(_name) { width = _width, height = _height };
             bounds = new Bounds(Vector3.zero, new Vector3(_width / 100f, _height / 100f, 0));
         }
     }
@@ -65,11 +59,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public readonly List<string> triggers = new List<string>();
-        public bool playback = true;
-
-        public void SetTrigger(string _name) { triggers.Add(_name); }
-        public void StopPlayback() { playback = false; }
+        public void SetTrigger(string _name) { }
+        public void StopPlayback() { }
     }
 
     public class Animation : Behaviour
@@ -87,9 +78,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying;
-
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 }
