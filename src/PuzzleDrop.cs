@@ -61,7 +61,7 @@ public class PuzzleDrop : MonoBehaviour
 
 	void OnTriggerExit2D(Collider2D _col)
 	{
-		// Only the slot the piece was last over clears its drop; a slot it left earlier keeps it.
+		// Only the slot the piece is recorded over clears its drop, so leaving another changes nothing.
 		PuzzlePiece piece = _col.GetComponent<PuzzlePiece>();
 		if (piece != null && piece.puzzleDrop == this)
 			piece.CheckPiece(false, this);

@@ -3,11 +3,6 @@ using Xunit;
 
 public class PuzzleAndWinTests
 {
-    static void Drag(string piece, string to)
-    {
-        Play.Drag(Play.Position(piece), Play.Position(to));
-    }
-
     static void Start()
     {
         GameManager.canPlay = false;
@@ -21,10 +16,10 @@ public class PuzzleAndWinTests
         GameManager.canPlay = false;
         Play.Level("puzzle_game");
         Play.Do("wait 0.02");
-        Drag("Piece1", "Slot1");
+        Play.Drag(Play.Position("Piece1"), Play.Position("Slot1"));
         Assert.False(Play.Get<PuzzleDrop>("Slot1").isFull);
         Play.Do("call PuzzleGame StartGame");
-        Drag("Piece1", "Slot1");
+        Play.Drag(Play.Position("Piece1"), Play.Position("Slot1"));
         PuzzlePiece piece = Play.Get<PuzzlePiece>("Piece1");
         Assert.True(Play.Get<PuzzleDrop>("Slot1").isFull);
         Assert.Equal(GameObject.Find("Slot1").transform.position, piece.transform.position);
@@ -34,7 +29,7 @@ public class PuzzleAndWinTests
         Assert.True(Play.Printed("[audio] Puff(Clone) plays puff"));
 
         // Slot3 sits at (-1.5, -0.5), so Piece2 let go there slides out to (-3.5, -2.5).
-        Drag("Piece2", "Slot3");
+        Play.Drag(Play.Position("Piece2"), Play.Position("Slot3"));
         Assert.False(Play.Get<PuzzleDrop>("Slot3").isFull);
         Assert.True(Play.Printed("Piece2 plays piece_wrong"));
         Play.Do("wait 2");
@@ -56,7 +51,7 @@ public class PuzzleAndWinTests
     {
         Start();
         Vector3 start = GameObject.Find("Piece4").transform.position;
-        for (int i = 1; i <= 4; i++) Drag("Piece" + i, "Slot" + i);
+        for (int i = 1; i <= 4; i++) Play.Drag(Play.Position("Piece" + i), Play.Position("Slot" + i));
         Play.Do("wait 0.02");
         WinMenu win = Play.Get<WinMenu>("WinMenu");
         Assert.True(GameObject.Find("WinLabel") != null);
@@ -77,7 +72,7 @@ public class PuzzleAndWinTests
         Assert.Equal(start, GameObject.Find("Piece4").transform.position);
         Assert.True(Play.Get<PuzzlePiece>("Piece4").canGrab);
         Assert.True(GameObject.Find("WinTween") == null);
-        Drag("Piece4", "Slot4");
+        Play.Drag(Play.Position("Piece4"), Play.Position("Slot4"));
         Assert.True(Play.Get<PuzzleDrop>("Slot4").isFull);
     }
 
