@@ -150,7 +150,9 @@ namespace Host
             cart.transform.localPosition = new Vector3(1, 0, 0);
             poppy.walkAudio = Audio(poppy.gameObject, Clip("poppy_walk"));
             poppy.cartAudio = Audio(poppy.gameObject, Clip("poppy_cart"));
-            poppy.line1 = poppy.line2 = poppy.line3 = poppy.ukLine1 = poppy.ukLine2 = poppy.ukLine3 = Clip("poppy_checkout_line", 2f);
+            poppy.line1 = poppy.ukLine1 = Clip("poppy_checkout_line1", 2f);
+            poppy.line2 = poppy.ukLine2 = Clip("poppy_checkout_line2", 2f);
+            poppy.line3 = poppy.ukLine3 = Clip("poppy_checkout_line3", 2f);
             MoCheckout mo = Character<MoCheckout>("Mo", "mo_checkout", null, 7, -1);
             mo.line1 = mo.ukLine1 = Clip("mo_checkout_line1", 2f);
             mo.walkClip = Clip("mo_walk");

@@ -65,8 +65,7 @@ public class FoodItem : TouchItem
     public override void OnTouch()
     {
         startSliding = false;
-        // Clearing canDestroy is what halts a pending WaitAndDestroy, since it rechecks the flag
-        // after each wait.
+        // WaitAndDestroy is started by name, so stopping it by name halts a pending one.
         canDestroy = false;
         audio.PlayOneShot(touchClip);
         StopCoroutine("WaitAndDestroy");
@@ -92,7 +91,7 @@ public class FoodItem : TouchItem
             audio.PlayOneShot(wrongClip);
             canDestroy = true;
             Debug.Log("TESTING");
-            StartCoroutine(WaitAndDestroy());
+            StartCoroutine("WaitAndDestroy");
         }
     }
     
@@ -108,7 +107,7 @@ public class FoodItem : TouchItem
     {
         spriteTransform.localScale = Vector3.one;
         canDestroy = true;
-        StartCoroutine(WaitAndDestroy());
+        StartCoroutine("WaitAndDestroy");
     }
     
     public void Setup(string _foodName, GroceryManager _gameManager, Vector3 _position)

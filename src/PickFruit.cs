@@ -91,18 +91,17 @@ public class PickFruit : TouchItem {
 		collider2D.isTrigger = false;
 
 		startPosition = _startPosition;
-		// The landing spot is kept a sprite's half-size inside the bounds; the y upper limit
-		// subtracts the sprite's center rather than its extent.
+		// The landing spot is kept a sprite's half-size inside the bounds.
 		endPosition = new Vector3(	Random.Range(	startBounds.center.x - startBounds.extents.x + spriteRenderer.bounds.extents.x, 
 		                                         	startBounds.center.x + startBounds.extents.x - spriteRenderer.bounds.extents.x), 
 		                          					Random.Range(	startBounds.center.y - startBounds.extents.y + spriteRenderer.bounds.extents.y, 
-		                                         	startBounds.center.y + startBounds.extents.y - spriteRenderer.bounds.center.y), 
+		                                         	startBounds.center.y + startBounds.extents.y - spriteRenderer.bounds.extents.y), 
 		                          					transform.position.z);
-		// Clamps against extents.y alone, not center.y plus extents.y.
-		if(endPosition.y > startBounds.extents.y)
+		// Clamps against the top of the bounds, center.y plus extents.y.
+		if(endPosition.y > startBounds.center.y + startBounds.extents.y)
 		{
 			endPosition = new Vector3(	endPosition.x, 
-			                          	startBounds.extents.y, 
+			                          	startBounds.center.y + startBounds.extents.y, 
 			                          	endPosition.z);
 		}
 

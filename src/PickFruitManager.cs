@@ -286,7 +286,7 @@ public class PickFruitManager : GameManager {
 	public void TappedFruit(string _fruitName)
 	{
 		// The first tap cuts the opening sequence short and silences its speakers.
-		if(openingSequence.IsPlaying)
+		if(openingSequence != null && openingSequence.IsPlaying)
 		{
 			openingSequence.Stop();
 			moCharacter.StopEmotting();

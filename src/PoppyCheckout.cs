@@ -62,7 +62,7 @@ public class PoppyCheckout : Character
 	
 	public void SayLine2()
 	{
-		audio.clip = line3;
+		audio.clip = line2;
 		audio.Play();
 		PlayAnimation(talkAnimation);
 		StartCoroutine(WaitToIdle(audio.clip.length));
@@ -83,7 +83,6 @@ public class PoppyCheckout : Character
 		audio.Play();
 		PlayAnimation(toTalkAnimation);
 		waitTime = audio.clip.length-1;
-		StartCoroutine(WaitToIdle(audio.clip.length));
 	}
 	
 	public void UKSayLine3()

@@ -18,7 +18,6 @@ public class PuzzlePiece : TouchItem
 
 	bool						updatePosition;
 	float 						moveTime;
-	Vector3						startPos;
 	Vector3						endPosition;
 
 	void Update ()
@@ -111,7 +110,7 @@ public class PuzzlePiece : TouchItem
 	{
 		if (updatePosition)
 		{
-			moveTime += (Time.deltaTime * (Vector3.Distance(transform.position, endPosition) / Vector3.Distance(startPos, endPosition)) * moveSpeed);
+			moveTime += (Time.deltaTime * (Vector3.Distance(transform.position, endPosition) / Vector3.Distance(startPosition, endPosition)) * moveSpeed);
 			transform.position = Vector3.Lerp(startPosition, endPosition, moveTime);
 			// The slide ends once the lerp factor passes 0.8. The factor is reset so the next
 			// slide starts from zero.

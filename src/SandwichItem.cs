@@ -81,7 +81,7 @@ public class SandwichItem : TouchItem
 		// fading.
 		CheckDistance();
 		spriteTransform.localScale = Vector3.one;
-		StartCoroutine(WaitAndDestroy());
+		StartCoroutine("WaitAndDestroy");
 	}
 	
 	IEnumerator WaitAndDestroy ()

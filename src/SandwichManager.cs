@@ -74,9 +74,9 @@ public class SandwichManager : GameManager
 			wrapper.gameObject.SetActive(true);
 		}
 		currentItem.moveToOrigin = false;
-		// The position uses the count before adding: with sandwichStart 1, stackingDistance 0.2
-		// and three items stacked, y = manager y + 1.4.
-		currentItem.transform.position = new Vector3(-1, transform.position.y + sandwichStart + (stackingDistance * (sandwich.Count - 1)), 0);
+		// The position uses the count before adding, which is the item's index: with sandwichStart
+		// 1, stackingDistance 0.2 and three items stacked, y = manager y + 1.6.
+		currentItem.transform.position = new Vector3(-1, transform.position.y + sandwichStart + (stackingDistance * sandwich.Count), 0);
 		if (currentItem.isBread)
 		{
 			// The first bread starts the list and moves Zuzu to the first filling category. A
@@ -326,7 +326,7 @@ public class SandwichManager : GameManager
 
 	void OnTriggerExit2D (Collider2D _col)
 	{
-		if (_col.gameObject.CompareTag("Sandwich"))
+		if (_col.gameObject.CompareTag("Sandwich") && currentItem != null && _col.gameObject == currentItem.gameObject)
 		{
 			currentItem.canDrop = false;
 			currentItem = null;

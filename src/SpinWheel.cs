@@ -44,9 +44,10 @@ public class SpinWheel : MonoBehaviour
                     // trip through Quaternion brings it into 0 to 360.
                     float angle = Quaternion.Euler(Vector3.forward * Mathf.Atan2(pos.y - transform.position.y, pos.x - transform.position.x) * Mathf.Rad2Deg).eulerAngles.z;
                     // The new angle is the current z plus (angle - startAngle). E.g. z 30, angle
-                    // 100, startAngle 90 gives 40.
-                    transform.rotation = Quaternion.Euler(Vector3.forward * (transform.eulerAngles.z + (angle - startAngle)));
-                    startAngle = transform.rotation.eulerAngles.z;
+                    // 100, startAngle 90 gives 40. The first frame of a drag only records the angle.
+                    if (startAngle != -1)
+                        transform.rotation = Quaternion.Euler(Vector3.forward * (transform.eulerAngles.z + (angle - startAngle)));
+                    startAngle = angle;
                 }
                 else
                 {

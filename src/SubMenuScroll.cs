@@ -79,7 +79,7 @@ public class SubMenuScroll : MonoBehaviour
         do 
         {
             randomPanel = Random.Range(0, textures.Length);
-        } while(Mathf.Abs(randomPanel * 200 + this.springPanel.target.x) <= 1f);
+        } while(textures.Length > 1 && Mathf.Abs(randomPanel * 200 + this.springPanel.target.x) <= 1f);
         
         this.springPanel.target = new Vector3(randomPanel * -200, this.transform.localPosition.y);
         // Update compares the panel position against this stored target.

@@ -94,6 +94,7 @@ public class WinMenu : MonoBehaviour {
             // and be at least as long.
             int index = Random.Range(0, winSayings.Length);
             winLabel.text = winSayings[index];
+            winLabel.enabled = true;
             winLabel.gameObject.SetActive(true);
             if(winSprite != null)
             {

@@ -37,6 +37,8 @@ public class BasketTests
             Assert.Equal(100f, x.rigidbody2D.mass);
             Assert.True(x.collider2D.isTrigger);
         });
+        // Each fruit lands at its own random height, none held at the top of the bounds.
+        Assert.Equal(9, new HashSet<float>(manager.pickFruits.ConvertAll(x => x.transform.position.y)).Count);
         Assert.False(GameManager.canPlay);
         Play.Do("call PickFruitManager StartGame", "wait 0.02");
         Assert.True(GameManager.canPlay);
@@ -65,7 +67,10 @@ public class BasketTests
         PickFruitManager manager = Start();
         Play.Do("call PickFruitManager StartGame");
         PickFruit fruit = manager.pickFruits[0];
+        // A scene may have no opening sequence; the tap still has Poppy name the fruit.
+        manager.openingSequence = null;
         Play.Drag(fruit.transform.position, manager.baskets.Find(x => x != fruit.basket).BasketPosition());
+        Assert.True(Play.Printed("[audio] Poppy plays poppy_" + fruit.fruitName));
         Assert.True(Play.Printed("plays basket_wrong"));
         Assert.Equal(9, manager.pickFruits.Count);
         Play.Do("wait 1.1");

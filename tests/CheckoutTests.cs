@@ -97,6 +97,16 @@ public class CheckoutTests
     }
 
     [Fact]
+    public void PoppySaysHerSecondLineAndGoesBackToIdleOnce()
+    {
+        Play.Level("checkout_game");
+        Play.Do("wait 0.02", "call PoppyCat_Checkout SayLine2", "wait 2.1");
+        Assert.True(Play.Printed("[audio] PoppyCat_Checkout plays poppy_checkout_line2"));
+        Play.Do("call PoppyCat_Checkout UKSayLine2", "trigger PoppyCat_Checkout ToTalking", "wait 2.1");
+        Assert.Equal(3, Play.Output.ToString().Split("plays poppy_checkout_talking_toIdle01").Length);
+    }
+
+    [Fact]
     public void ItemLeftIdleGoesBackToTheCartWithAPuff()
     {
         Start();

@@ -84,6 +84,13 @@ public class GroceryTests
         Play.Do("wait 1");
         Assert.True(food == null);
         Assert.False(Play.Printed("[error]"));
+
+        // Touched mid-slide and dropped wrongly again: only the newer fade runs.
+        food = (FoodItem)Play.Drag(Play.Position("Stand_" + other), slot.transform.position);
+        Play.Do("wait 0.5");
+        Play.Drag(food.transform.position, slot.transform.position);
+        Play.Do("wait 1.6");
+        Assert.True(food.spriteRenderer.enabled);
     }
 
     [Fact]

@@ -167,8 +167,9 @@ public class HelperTests
         wheel.AddComponent<SpinWheel>();
         Play.Do("press 5 5", "move 6 5", "release");
         Assert.Equal(0f, wheel.transform.eulerAngles.z);
-        Play.Do("press 1 0", "move 1 1");
-        Assert.NotEqual(0f, wheel.transform.eulerAngles.z);
+        // The wheel turns by the pointer's turn, 90 to 135 degrees, from where it stood.
+        Play.Do("press 0 1", "move -1 1");
+        Assert.Equal(45f, wheel.transform.eulerAngles.z, 3);
     }
 
     [Fact]

@@ -72,8 +72,9 @@ public class PuzzleAndWinTests
         Assert.Equal(start, GameObject.Find("Piece4").transform.position);
         Assert.True(Play.Get<PuzzlePiece>("Piece4").canGrab);
         Assert.True(GameObject.Find("WinTween") == null);
-        Play.Drag(Play.Position("Piece4"), Play.Position("Slot4"));
-        Assert.True(Play.Get<PuzzleDrop>("Slot4").isFull);
+        for (int i = 1; i <= 4; i++) Play.Drag(Play.Position("Piece" + i), Play.Position("Slot" + i));
+        Play.Do("wait 0.02");
+        Assert.True(win.winLabel.enabled);
     }
 
     [Theory]

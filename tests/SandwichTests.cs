@@ -47,9 +47,9 @@ public class SandwichTests
 
         SandwichItem ham = Stack("ham");
         Assert.Equal(2, manager.sandwich.Count);
-        // A filling sits stackingDistance times the count before it, less the bread, above the start.
-        Assert.Equal(-2.5f, ham.transform.position.y, 3);
-        Assert.Equal(-2.3f, Stack("chicken").transform.position.y, 3);
+        // A filling sits stackingDistance times its index above the bread.
+        Assert.Equal(-2.3f, ham.transform.position.y, 3);
+        Assert.Equal(-2.1f, Stack("chicken").transform.position.y, 3);
         Assert.Equal("ham_slice", ham.spriteRenderer.sprite.name);
     }
 

@@ -172,6 +172,12 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 
+        /// <summary>Starts the named method as a coroutine that StopCoroutine of that name stops.</summary>
+        public Coroutine StartCoroutine(string methodName)
+        {
+            return Engine.StartCoroutine(this, (IEnumerator)Engine.FindMethod(GetType(), methodName).Invoke(this, null), methodName);
+        }
+
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
         public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
     }
