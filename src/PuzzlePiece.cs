@@ -18,6 +18,7 @@ public class PuzzlePiece : TouchItem
 
 	bool						updatePosition;
 	float 						moveTime;
+	Vector3						startPos;
 	Vector3						endPosition;
 
 	void Update ()
