@@ -18,69 +18,69 @@ public static class Translator
 	
 	static Translator()
     {
-        Dictionary<string, Language> amounts = new Dictionary<string, Language>();
+        Dictionary<string, Language> words = new Dictionary<string, Language>();
 
 		// Add throws on a duplicate key, so each English word may appear only once.
-		amounts.Add("apple", new Language("manzana", "manzana"));
-		amounts.Add("avocado", new Language("aguacate", "aguacate"));
-		amounts.Add("baguette", new Language("baguette", "barradepan"));
-		amounts.Add("banana", new Language("labanana", "platano"));
-		amounts.Add("broccoli", new Language("brocoli", "brocoli"));
-		amounts.Add("carrot", new Language("zanahoria", "zanahoria"));
-		amounts.Add("cheddar", new Language("cheddar", "cheddar"));
-		amounts.Add("chicken", new Language("pollo", "pollo"));
-		amounts.Add("coconut", new Language("coco", "elcoco"));
-		amounts.Add("corn", new Language("maiz", "maiz"));
-		amounts.Add("cucumber", new Language("pepino", "pepino"));
-		amounts.Add("eggplant", new Language("berenjena", "berenjena"));
-		amounts.Add("ham", new Language("jamon", "jamon"));
-		amounts.Add("jam", new Language("mermelada", "mermelada"));
-		amounts.Add("lemon", new Language("limon", "limon"));
-		amounts.Add("lettuce", new Language("lechuga", "lechuga"));
-		amounts.Add("manchego", new Language("manchego", "manchego"));
-		amounts.Add("mango", new Language("elmango", "elmango"));
-		amounts.Add("mayo", new Language("mayonesa", "mayonesa"));
-		amounts.Add("mustard", new Language("mostaza", "mostaza"));
-		amounts.Add("oil", new Language("aceite", "aceite"));
-		amounts.Add("onion", new Language("cebolla", "cebolla"));
-		amounts.Add("orange", new Language("naranja", "naranja"));
-		amounts.Add("panini", new Language("panini", "panini"));
-		amounts.Add("peach", new Language("durazno", "melocoton"));
-		amounts.Add("peanutbutter", new Language("mantecadecacahuete", "matequilladecacahuete"));
-		amounts.Add("pickle", new Language("pepinillo", "pepinillo"));
-		amounts.Add("pineapple", new Language("pina", "pina"));
-		amounts.Add("plum", new Language("ciruela", "ciruela"));
-		amounts.Add("potato", new Language("papa", "patata"));
-		amounts.Add("provolone", new Language("provolone", "provolone"));
-		amounts.Add("pumpkin", new Language("calabaza", "calabaza"));
-		amounts.Add("radish", new Language("rabano", "rabano"));
-		amounts.Add("roastbeef", new Language("carneasada", "carneasada"));
-		amounts.Add("roll", new Language("panecillo", "panecillo"));
-		amounts.Add("salad", new Language("ensalada", "ensalada"));
-		amounts.Add("sandwich", new Language("emparedado", "bocadillo"));
-		amounts.Add("sausage", new Language("salchicha", "salchicha"));
-		amounts.Add("swiss", new Language("suizo", "suizo"));
-		amounts.Add("tomato", new Language("tomate", "tomate"));
+		words.Add("apple", new Language("manzana", "manzana"));
+		words.Add("avocado", new Language("aguacate", "aguacate"));
+		words.Add("baguette", new Language("baguette", "barradepan"));
+		words.Add("banana", new Language("labanana", "platano"));
+		words.Add("broccoli", new Language("brocoli", "brocoli"));
+		words.Add("carrot", new Language("zanahoria", "zanahoria"));
+		words.Add("cheddar", new Language("cheddar", "cheddar"));
+		words.Add("chicken", new Language("pollo", "pollo"));
+		words.Add("coconut", new Language("coco", "elcoco"));
+		words.Add("corn", new Language("maiz", "maiz"));
+		words.Add("cucumber", new Language("pepino", "pepino"));
+		words.Add("eggplant", new Language("berenjena", "berenjena"));
+		words.Add("ham", new Language("jamon", "jamon"));
+		words.Add("jam", new Language("mermelada", "mermelada"));
+		words.Add("lemon", new Language("limon", "limon"));
+		words.Add("lettuce", new Language("lechuga", "lechuga"));
+		words.Add("manchego", new Language("manchego", "manchego"));
+		words.Add("mango", new Language("elmango", "elmango"));
+		words.Add("mayo", new Language("mayonesa", "mayonesa"));
+		words.Add("mustard", new Language("mostaza", "mostaza"));
+		words.Add("oil", new Language("aceite", "aceite"));
+		words.Add("onion", new Language("cebolla", "cebolla"));
+		words.Add("orange", new Language("naranja", "naranja"));
+		words.Add("panini", new Language("panini", "panini"));
+		words.Add("peach", new Language("durazno", "melocoton"));
+		words.Add("peanutbutter", new Language("mantecadecacahuete", "matequilladecacahuete"));
+		words.Add("pickle", new Language("pepinillo", "pepinillo"));
+		words.Add("pineapple", new Language("pina", "pina"));
+		words.Add("plum", new Language("ciruela", "ciruela"));
+		words.Add("potato", new Language("papa", "patata"));
+		words.Add("provolone", new Language("provolone", "provolone"));
+		words.Add("pumpkin", new Language("calabaza", "calabaza"));
+		words.Add("radish", new Language("rabano", "rabano"));
+		words.Add("roastbeef", new Language("carneasada", "carneasada"));
+		words.Add("roll", new Language("panecillo", "panecillo"));
+		words.Add("salad", new Language("ensalada", "ensalada"));
+		words.Add("sandwich", new Language("emparedado", "bocadillo"));
+		words.Add("sausage", new Language("salchicha", "salchicha"));
+		words.Add("swiss", new Language("suizo", "suizo"));
+		words.Add("tomato", new Language("tomate", "tomate"));
 		// Shares its values with "panini", so a reverse lookup of "panini" matches two keys.
-		amounts.Add("torta", new Language("panini", "panini"));
-		amounts.Add("wheat", new Language("pandesandwich", "pandesandwich"));
+		words.Add("torta", new Language("panini", "panini"));
+		words.Add("wheat", new Language("pandesandwich", "pandesandwich"));
 
-		languageDictionary = amounts;
+		languageDictionary = words;
     }
 
 	/// <summary>
 	/// The argument is an English key. Returns an empty string only for a territory value outside
 	/// the enum.
 	/// </summary>
-	public static string GetSpanishFromEnglish(string _spanish)
+	public static string GetSpanishFromEnglish(string _english)
 	{
 		if(currentTerritory == Territory.UsLatinAmerican)
 		{
-			return GetLatinAmericanFromEnglish(_spanish);
+			return GetLatinAmericanFromEnglish(_english);
 		}
 		else if(currentTerritory == Territory.UkCastillian)
 		{
-			return GetCastillianFromEnglish(_spanish);
+			return GetCastillianFromEnglish(_english);
 		}
 
 		return string.Empty;
@@ -89,16 +89,12 @@ public static class Translator
 	public static string GetCastillianFromEnglish(string _english)
 	{
 		// The indexer is case-sensitive and throws KeyNotFoundException for an unknown word.
-		string value = languageDictionary[_english].castillian;
-
-		return value;
+		return languageDictionary[_english].castillian;
 	}
 
 	public static string GetLatinAmericanFromEnglish(string _english)
 	{
-		string value = languageDictionary[_english].latinamerican;
-
-		return value;
+		return languageDictionary[_english].latinamerican;
 	}
 
 	public static string GetEnglishFromCastillian(string _castillian)
@@ -106,11 +102,11 @@ public static class Translator
 
 		// Linear scan that returns the first match, or null if there is none. For values shared by
 		// several keys, the key returned depends on dictionary enumeration order.
-		foreach(KeyValuePair<string, Language> key in languageDictionary)
+		foreach(KeyValuePair<string, Language> entry in languageDictionary)
 		{
-			if(key.Value.castillian.Equals(_castillian))
+			if(entry.Value.castillian.Equals(_castillian))
 			{
-				return key.Key;
+				return entry.Key;
 			}
 		}
 		
@@ -120,11 +116,11 @@ public static class Translator
 	public static string GetEnglishFromLatinAmerican(string _latinamerican)
 	{
 
-		foreach(KeyValuePair<string, Language> key in languageDictionary)
+		foreach(KeyValuePair<string, Language> entry in languageDictionary)
 		{
-			if(key.Value.latinamerican.Equals(_latinamerican))
+			if(entry.Value.latinamerican.Equals(_latinamerican))
 			{
-				return key.Key;
+				return entry.Key;
 			}
 		}
 		
@@ -136,8 +132,7 @@ public static class Translator
 	{
 		// Removes every "_spanish" occurrence, so "apple_spanish" becomes "apple". Null input
 		// throws.
-		string _trimmed = _text.Replace("_spanish", string.Empty);
-		return _trimmed;
+		return _text.Replace("_spanish", string.Empty);
 	}
 
 }
