@@ -255,17 +255,17 @@ public class PickFruitManager : GameManager {
 		
 		// This first roll is always replaced inside the loop; the loop ends only because an unused
 		// entry was shown to exist.
-		int tries = Random.Range(0,fruitItems.Length);
+		int randomIndex = Random.Range(0,fruitItems.Length);
 		
 		do
 		{
-			tries = Random.Range(0,fruitItems.Length);
+			randomIndex = Random.Range(0,fruitItems.Length);
 		}
-		while(fruitCheck[tries]);
+		while(fruitCheck[randomIndex]);
 		
-		fruitCheck[tries] = true;
+		fruitCheck[randomIndex] = true;
 		
-		return fruitItems[tries];
+		return fruitItems[randomIndex];
 	}
 
 	void NoSameColor()
