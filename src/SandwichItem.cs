@@ -36,13 +36,13 @@ public class SandwichItem : TouchItem
 	{
 		isBread = _isBread;
 		origin = _origin;
-		string get = "_slice";
+		string suffix = "_slice";
 		// Bread shows its full loaf until DropItem swaps in the bottom sprite. Fillings use the
 		// slice sprite.
-		if (isBread) { get = "_full"; }
+		if (isBread) { suffix = "_full"; }
 		particles.Stop();
 		foodName = _foodName;
-		spriteRenderer.sprite = _spritePool.GetSprite(foodName + get);
+		spriteRenderer.sprite = _spritePool.GetSprite(foodName + suffix);
 		spriteRenderer.sortingOrder = _depth;
 		// The collider is sized to the sprite, so any visible part can be grabbed.
 		boxCollider.size = spriteRenderer.bounds.size;

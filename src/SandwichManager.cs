@@ -38,7 +38,7 @@ public class SandwichManager : GameManager
 	bool						canPlaceTop;
 	int 						baseDepth = 10;
 	float						originalColliderY;
-	string[] 					categorieString = new string[] { "ham", "cheese", "lettuce", "sandwich" };
+	string[] 					categoryNames = new string[] { "ham", "cheese", "lettuce", "sandwich" };
 	public static SandwichManager Singleton;
 
 	void Start ()
@@ -83,7 +83,7 @@ public class SandwichManager : GameManager
 			// later bread replaces the old bottom.
 			if (sandwich.Count == 0)
 			{
-				zuzuCharacter.SwitchCategory(categorieString[0]);
+				zuzuCharacter.SwitchCategory(categoryNames[0]);
 				sandwich.Add(currentItem);
 			}
 			else
@@ -93,17 +93,17 @@ public class SandwichManager : GameManager
 			sandwich[0] = currentItem;
 			sandwich[0].transform.position = new Vector3(-1, transform.position.y + sandwichStart, 0);
 			currentItem.spriteRenderer.sprite = spritePool.GetSprite(currentItem.foodName + "_bottom");
-			currentItem.spriteRenderer.sortingOrder = 10;
-			string get = "_top_up";
+			currentItem.spriteRenderer.sortingOrder = baseDepth;
+			string suffix = "_top_up";
 			// Wheat has a single top sprite. Other breads use "_top_up" here, and
 			// SandwichTop.TopBread switches them to "_top_down".
 			if (currentItem.foodName.Equals("wheat"))
 			{
-				get = "_top";
+				suffix = "_top";
 			}
 			sandwichTop.newTop = true;
 			sandwichTop.breadName = currentItem.foodName;
-			sandwichTop.spriteRenderer.sprite = spritePool.GetSprite(currentItem.foodName + get);
+			sandwichTop.spriteRenderer.sprite = spritePool.GetSprite(currentItem.foodName + suffix);
 		}
 		else
 		{
@@ -116,7 +116,7 @@ public class SandwichManager : GameManager
 				canSwitch = false;
 				if (currentCategory < categories.Count)
 				{
-					zuzuCharacter.SwitchCategory(categorieString[currentCategory]);
+					zuzuCharacter.SwitchCategory(categoryNames[currentCategory]);
 				}
 			}
 			if (canPlaceTop)
@@ -148,7 +148,7 @@ public class SandwichManager : GameManager
 			// Switch animation in Zuzu
 			if (_index - 1 >= 0)
 			{
-				zuzuCharacter.previousCategory = categorieString[_index - 1];
+				zuzuCharacter.previousCategory = categoryNames[_index - 1];
 			}
 			categories[_index].gameObject.SetActive(true);
 		}
@@ -274,8 +274,8 @@ public class SandwichManager : GameManager
 			for (int i = 2; i < sandwich.Count; i++)
 			{
 				sandwich[i].transform.position = new Vector3(-1, transform.position.y + sandwichStart + (stackingDistance * (i - 1)), 0);
-				// For new index i - 1 this gives sorting order 10 + index, matching baseDepth.
-				sandwich[i].spriteRenderer.sortingOrder = i + 9;
+				// The sorting order follows the new index i - 1, as in DropItem.
+				sandwich[i].spriteRenderer.sortingOrder = baseDepth + i - 1;
 				sandwich[i - 1] = sandwich[i];
 			}
 			// After the shift, the last slot repeats the item before it, so removing it leaves
