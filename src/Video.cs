@@ -73,10 +73,7 @@ public class Video : MonoBehaviour
 		stills++;
 		
 		// A frame waits 1/(fps*3) seconds, so fps 30 gives 1/90 s.
-		int fps_fixer = fps*3;
-		float wait_time = 1f/(fps_fixer);
-		
-		yield return new WaitForSeconds(wait_time);
+		yield return new WaitForSeconds(1f/(fps*3));
 		
 		if(!audio.clip && Sound)
 	    {
