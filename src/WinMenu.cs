@@ -34,7 +34,7 @@ public class WinMenu : MonoBehaviour {
 
     public static event ResetGame OnReset;
     
-    public static WinMenu Singleton; // Enable Singleton      OnEnable / OnDisable
+    public static WinMenu Singleton;
 
     void Start() {
 
@@ -64,7 +64,6 @@ public class WinMenu : MonoBehaviour {
         }   
     }
     
-    // Disable OnDisable
     void OnDisable() 
     {
         if (Singleton == this) {
@@ -72,7 +71,6 @@ public class WinMenu : MonoBehaviour {
         }
     }
     
-    // Update  
     void Update() 
     {
         // Lets a win be triggered from the inspector. WinGame still sees testWin as true, so no
