@@ -18,8 +18,8 @@ public class ParentPopup : MonoBehaviour
 
     void Update()
     {
-        Vector2 delta = Vector2.zero;
-        Vector2 checkDelta = Vector2.zero;
+        Vector2 firstDelta = Vector2.zero;
+        Vector2 secondDelta = Vector2.zero;
 
         if (Input.touchCount > 0)
         {
@@ -27,17 +27,17 @@ public class ParentPopup : MonoBehaviour
             {
                 if (Input.GetTouch(0).phase == TouchPhase.Moved)
                 {
-                    delta = Input.GetTouch(0).deltaPosition;
+                    firstDelta = Input.GetTouch(0).deltaPosition;
                 }
 
                 if (Input.GetTouch(1).phase == TouchPhase.Moved)
                 {
-                    checkDelta = Input.GetTouch(1).deltaPosition;
+                    secondDelta = Input.GetTouch(1).deltaPosition;
                 }
 
                 // Both touches must move right by more than deltaX pixels (5 by default) in the
                 // same frame. A touch that didn't move counts as zero.
-                if (delta.x > deltaX && checkDelta.x > deltaX)
+                if (firstDelta.x > deltaX && secondDelta.x > deltaX)
                 {
                     if (parentManager != null)
                     {
